@@ -7,24 +7,24 @@ namespace DotNext.Threading
 {
     /// <summary>
     /// These methods expose the DotNext wait operations under WaitAsync names. Single-argument
-    /// forms go through IAsyncEvent, and the timeout-plus-token forms go through the event or
-    /// Synchronizer member.
+    /// forms go through IAsyncEvent, and the timeout-plus-token forms go through the event's own
+    /// member.
     /// </summary>
     public static class AsyncLockExtensions
     {
-        public static Task WaitAsync(this AsyncAutoResetEvent @event, TimeSpan timeout) => ((IAsyncEvent)@event).Wait(timeout);
-        public static Task WaitAsync(this AsyncAutoResetEvent @event, CancellationToken cancellationToken) => ((IAsyncEvent)@event).Wait(cancellationToken);
+        public static Task WaitAsync(this AsyncAutoResetEvent @event, TimeSpan timeout) => ((IAsyncEvent)@event).WaitAsync(timeout).AsTask();
+        public static Task WaitAsync(this AsyncAutoResetEvent @event, CancellationToken cancellationToken) => ((IAsyncEvent)@event).WaitAsync(cancellationToken).AsTask();
         public static Task WaitAsync(this AsyncAutoResetEvent @event, TimeSpan timeout, CancellationToken cancellationToken) =>
-            @event.Wait(timeout, cancellationToken);
+            @event.WaitAsync(timeout, cancellationToken).AsTask();
 
-        public static Task WaitAsync(this AsyncCountdownEvent @event, TimeSpan timeout) => ((IAsyncEvent)@event).Wait(timeout);
-        public static Task WaitAsync(this AsyncCountdownEvent @event, CancellationToken cancellationToken) => ((IAsyncEvent)@event).Wait(cancellationToken);
+        public static Task WaitAsync(this AsyncCountdownEvent @event, TimeSpan timeout) => ((IAsyncEvent)@event).WaitAsync(timeout).AsTask();
+        public static Task WaitAsync(this AsyncCountdownEvent @event, CancellationToken cancellationToken) => ((IAsyncEvent)@event).WaitAsync(cancellationToken).AsTask();
         public static Task WaitAsync(this AsyncCountdownEvent @event, TimeSpan timeout, CancellationToken cancellationToken) =>
-            ((Synchronizer)@event).Wait(timeout, cancellationToken);
+            @event.WaitAsync(timeout, cancellationToken).AsTask();
 
-        public static Task WaitAsync(this AsyncManualResetEvent @event, TimeSpan timeout) => ((IAsyncEvent)@event).Wait(timeout);
-        public static Task WaitAsync(this AsyncManualResetEvent @event, CancellationToken cancellationToken) => ((IAsyncEvent)@event).Wait(cancellationToken);
+        public static Task WaitAsync(this AsyncManualResetEvent @event, TimeSpan timeout) => ((IAsyncEvent)@event).WaitAsync(timeout).AsTask();
+        public static Task WaitAsync(this AsyncManualResetEvent @event, CancellationToken cancellationToken) => ((IAsyncEvent)@event).WaitAsync(cancellationToken).AsTask();
         public static Task WaitAsync(this AsyncManualResetEvent @event, TimeSpan timeout, CancellationToken cancellationToken) =>
-            ((Synchronizer)@event).Wait(timeout, cancellationToken);
+            @event.WaitAsync(timeout, cancellationToken).AsTask();
     }
 }

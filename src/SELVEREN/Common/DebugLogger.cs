@@ -1,4 +1,4 @@
-using SELVEREN.Common.Logging;
+using JS.Common.Logging;
 using System;
 
 namespace SELVEREN.Common

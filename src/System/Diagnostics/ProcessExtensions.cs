@@ -89,6 +89,7 @@ namespace System.Diagnostics
                 // Unsubscribing keeps the Process from holding this closure and stops the handler
                 // from running again.
                 exitedProcess.Exited -= eventHandlerDelegate;
+                waitingCompletionSource.TrySetResult(result: true);
                 try
                 {
                     cancellationSource.Cancel();
@@ -97,8 +98,6 @@ namespace System.Diagnostics
                 {
                     // ignore errors in cancellation callback
                 }
-
-                waitingCompletionSource.TrySetResult(result: true);
             }
 
             // handles ending of the process by poll

@@ -27,4 +27,24 @@ namespace JS.Common.Csv
         CsvPayload GetCsvPayload();
     }
 
+    /// <summary>
+    /// Holds a CSV's header and records as AsyncCsvImporter reads them.
+    /// </summary>
+    public class CsvPayload
+    {
+        public IEnumerable<string> Header { get; set; }
+
+        public IEnumerable<IEnumerable<string>> Records { get; set; }
+    }
+
+    /// <summary>
+    /// Describes a record that could not be imported.
+    /// </summary>
+    public class CsvPayloadImportError
+    {
+        public int RowNumber { get; set; }
+
+        public string Message { get; set; }
+    }
+
 }

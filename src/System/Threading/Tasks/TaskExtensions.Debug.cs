@@ -9,7 +9,7 @@ namespace System.Threading.Tasks
         /// Executes task-like operation fire-and-forget style (doesn't wait asynchronously).
         /// </summary>
         /// <param name="task">Task instance</param>
-        public static void DoNotAwait(this Task task, SELVEREN.Common.Logging.ILogger logger = null, bool throwAnyExceptions = true)
+        public static void DoNotAwait(this Task task, JS.Common.Logging.ILogger logger = null, bool throwAnyExceptions = true)
         {
             if (task == null)
             {

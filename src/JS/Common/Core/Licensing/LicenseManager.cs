@@ -103,12 +103,35 @@ namespace JS.Common.Core.Licensing
             }
             else License.UnlockCode = unlockCode;
 
+            if (!RegistrationProvider.IsUnlockCodeValid(License)) throw new InvalidOperationException("Unlock code is invalid. Cannot activate.");
+
             LicenseProvider.SaveLicense(License);
             IsValid = true;
             IsRegistered = License.Registered;
             IsLoaded = true;
+        }
 
-            if (!RegistrationProvider.IsUnlockCodeValid(License)) throw new InvalidOperationException("Unlock code is invalid. Cannot activate.");
+        public async Task<T> Deactivate(string softwareKey = null)
+        {
+            var newLicense = CreateNewLicense(softwareKey ?? License?.SoftwareKey);
+            newLicense = EnforceRegistrationNumber(newLicense);
+            Logger.Debug("Deactivating license key");
+            var license = await LicenseService.Deactivate(newLicense);
+            if (license == null)
+            {
+                license = newLicense;
+                license.Errors.Add("unknown_error", null);
+            }
+
+            if ((license.Errors != null) && license.Errors.Any())
+            {
+                return license;
+            }
+
+            LicenseProvider.DeleteStoredLicense();
+            IsValid = false;
+            IsRegistered = false;
+            return license;
         }
 
         protected virtual T CreateNewLicense(string softwareKey = null, string unlockCode = null)
