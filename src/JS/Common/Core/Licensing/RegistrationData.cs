@@ -24,7 +24,7 @@ namespace JS.Common.Core.Licensing
         public string EmailConfirm { get; set; }
 
         [JsonProperty("error", NullValueHandling = NullValueHandling.Ignore)]
-        public Dictionary<string, string> Errors { get; set; }
+        public Dictionary<string, string> Errors { get; set; } = new Dictionary<string, string>();
 
         [JsonProperty("firstname", NullValueHandling = NullValueHandling.Ignore)]
         public string FirstName { get; set; }
