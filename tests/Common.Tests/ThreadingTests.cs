@@ -83,6 +83,8 @@ namespace Common.Tests
             Assert.True(await AsyncSpinWait.SpinUntil(() => stopwatch.ElapsedMilliseconds > 60, Long));
 
             Assert.False(await AsyncSpinWait.SpinUntil(() => false, TimeSpan.FromMilliseconds(100)));
+            Assert.False(await AsyncSpinWait.SpinUntil(async () => { await Task.Delay(300); return false; },
+                                                       TimeSpan.FromMilliseconds(100), TimeSpan.FromMilliseconds(10)));
         }
 
         [Fact]

@@ -68,6 +68,8 @@ namespace Common.Tests
             Assert.Equal("bu/ac", Unit.BushelsPerAcre.ToShortString());
             Assert.Equal("inches", Unit.Inches.ToLongString());
             Assert.Equal("%", Unit.Percent.ToShortString());
+            Assert.Equal("µV", Unit.Microvolts.ToShortString());
+            Assert.Equal("µs", Unit.Microseconds.ToShortString());
         }
 
         [Fact]

@@ -74,7 +74,7 @@ namespace System.Threading
                             if (await condition().ConfigureAwait(false))
                                 return true;
                         } while (!cancellationSource.Token.IsCancellationRequested);
-                        return true;
+                        return false;
                     }
                 }
             }

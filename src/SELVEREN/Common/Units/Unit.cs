@@ -298,14 +298,14 @@ namespace SELVEREN.Common.Units {
         [Pure]
         public static Unit Microseconds =>
             _microseconds ??
-            (_microseconds = Register(Resource.ExtensionMethods_ToShortString_uV, Resource.ExtensionMethods_ToLongString_microseconds,
+            (_microseconds = Register(Resource.ExtensionMethods_ToShortString_us, Resource.ExtensionMethods_ToLongString_microseconds,
                                            Params(UnitConverter.New("Milliseconds", ConvertFromMillisecondsToMicroseconds, "Microseconds"))));
 
         /// <summary>Gets the microvolts.</summary>
         /// <value>The microvolts.</value>
         [Pure]
         public static Unit Microvolts =>
-            _microvolts ?? (_microvolts = Register(Resource.ExtensionMethods_ToShortString_mV,
+            _microvolts ?? (_microvolts = Register(Resource.ExtensionMethods_ToShortString_uV,
                                            Resource.ExtensionMethods_ToLongString_microvolts,
                                            Params(UnitConverter.New("Volts", ConvertFromVoltsToMicrovolts, "Microvolts"),
                                            UnitConverter.New("Millivolts", ConvertFromMillivoltsToMicrovolts, "Microvolts"))));
