@@ -75,5 +75,16 @@ namespace Common.Tests
             Assert.Equal(new[] { "a", "b" }, AsyncCsvImporter.ReadHeader(_path, ";"));
             Assert.Equal(new[] { "1", "2;3" }, AsyncCsvImporter.ReadRecords(_path, ";").Single());
         }
+
+        [Fact]
+        public void KeepsAnEmptyLastValueAndReadsNothingFromAnEmptyStream()
+        {
+            var bytes = Encoding.UTF8.GetBytes("a,b,c\n1,2,\n3,4, \n");
+
+            Assert.Equal(new[] { new[] { "1", "2", "" }, new[] { "3", "4", "" } },
+                         AsyncCsvImporter.ReadRecords(new MemoryStream(bytes), ",").Select(r => r.ToArray()).ToArray());
+            Assert.Empty(AsyncCsvImporter.ReadHeader(new MemoryStream(), ","));
+            Assert.Empty(AsyncCsvImporter.ReadRecords(new MemoryStream(), ","));
+        }
     }
 }

@@ -33,6 +33,8 @@ namespace Common.Tests
         {
             Assert.Equal("Red apple", Fruit.Apple.GetDescription());
             Assert.Equal("Pear", Fruit.Pear.GetDescription());
+            // A value with no field of its own is described by its number.
+            Assert.Equal("7", ((Fruit)7).GetDescription());
             Assert.Equal(new[] { Fruit.Apple, Fruit.Pear }, EnumExtension.GetList<Fruit>());
             Assert.Equal(new[] { Fruit.Apple, Fruit.Pear }, Fruit.Pear.List());
             Assert.Equal(new[] { "Red apple", "Pear" }, EnumExtension.GetListOfDescription<Fruit>());

@@ -74,6 +74,17 @@ namespace Common.Tests
                 Assert.False(process.HasExited);
                 process.Kill();
             }
+
+            // The process has exited, and raised Exited, before AwaitExit is called.
+            using (var process = new Process { StartInfo = new ProcessStartInfo("true"), EnableRaisingEvents = true })
+            {
+                process.Start();
+                process.WaitForExit();
+                await process.AwaitExit(TimeSpan.FromSeconds(5));
+            }
+
+            // With no process to watch, AwaitExit polls HasExited, whose error counts as an exit.
+            await new Process().AwaitExit(TimeSpan.FromSeconds(5));
         }
 
         [Fact]

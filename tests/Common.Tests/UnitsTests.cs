@@ -20,6 +20,12 @@ namespace Common.Tests
         public void InfersTheReverseConversion()
         {
             Assert.Equal(10.0, Unit.Feet.Convert(3.048, Unit.Meter), 9);
+
+            // One unit of the target is one of the source, so the value stays as it is.
+            var same = Unit.Register("sa", "same a", new[] { UnitConverter.New("SameB", value => value, "SameA") }, "SameA");
+            var other = Unit.Register("sb", "same b", null, "SameB");
+            Assert.Equal(5.0, other.Convert(5.0, same), 9);
+            Assert.Equal(5, other.Convert(5, same));
         }
 
         [Fact]

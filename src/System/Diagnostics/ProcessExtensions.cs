@@ -39,18 +39,29 @@ namespace System.Diagnostics
                     var pollTask = Task.CompletedTask;
                     try
                     {
-                        // Enabling Exited can throw, for example when no process is associated
-                        // with the object; the catch below then switches to polling.
+                        // Enabling Exited or reading HasExited can throw, for example when no
+                        // process is associated with the object; the catch below then switches
+                        // to polling.
                         if (!process.EnableRaisingEvents)
                             process.EnableRaisingEvents = true;
                         process.Exited += eventHandlerDelegate;
+                        // A process that exited before the handler was attached raises no Exited
+                        // for it.
+                        if (process.HasExited)
+                            eventHandlerDelegate(process, EventArgs.Empty);
                     }
                     catch
                     {
                         // If cannot use event model — fallback to polling model
                         pollTask = AsyncSpinWait.SpinUntil(
                             condition: pollingFunctionDelegate,
-                            timeout: timeout ?? Timeout.InfiniteTimeSpan);
+                            timeout: timeout ?? Timeout.InfiniteTimeSpan)
+                            .ContinueWith(poll =>
+                            {
+                                // A poll that saw the exit completes the awaited task.
+                                if (poll.Result)
+                                    waitingCompletionSource.TrySetResult(result: true);
+                            });
                     }
 
                     // When the timeout fires first, this await throws an
@@ -62,6 +73,9 @@ namespace System.Diagnostics
                     }
                     finally
                     {
+                        // Unsubscribing here too keeps the Process from holding this closure
+                        // after a timeout.
+                        process.Exited -= eventHandlerDelegate;
                         // The poll task is awaited before the token source is disposed, because
                         // the polling function reads its token.
                         await pollTask

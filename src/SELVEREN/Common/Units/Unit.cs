@@ -638,7 +638,7 @@ namespace SELVEREN.Common.Units {
                     var single = System.Convert.ToDouble(fromUnit.Convert(Single, this));
                     double v = val / single;
                     if (single.Equals(1.0)) {
-                        v = 1d / val;
+                        v = val;
                     }
                     return System.Convert.ToDouble(v);
                 }
@@ -650,7 +650,7 @@ namespace SELVEREN.Common.Units {
                     var single = System.Convert.ToDecimal(fromUnit.Convert(Single, this));
                     var v = val / single;
                     if (single.Equals(decimal.One)) {
-                        v = decimal.One / val;
+                        v = val;
                     }
                     return System.Convert.ToDecimal(v);
                 }
@@ -1595,10 +1595,12 @@ namespace SELVEREN.Common.Units {
         /// </remarks>
         public static bool TryFindAndRegisterUnit(string stringValue, out Unit unit) {
             // Fast path for names already in the registry, whether added by Register, RegisterUnit
-            // or an earlier scan.
-            if (IsRegistered(stringValue)) {
-                unit = GetRegistered(stringValue);
-                return true;
+            // or an earlier scan. It reads under the registry lock that Register adds under.
+            lock (RegisteredUnits) {
+                if (IsRegistered(stringValue)) {
+                    unit = GetRegistered(stringValue);
+                    return true;
+                }
             }
 
             var units = typeof(Unit);

@@ -24,7 +24,16 @@ namespace JS.Common.Core.Csv
         {
             var reader = new StreamReader(File.OpenRead(path));
 
-            var results = await action(reader);
+            IEnumerable<TOut> results;
+            try
+            {
+                results = await action(reader);
+            }
+            catch
+            {
+                reader.Dispose();
+                throw;
+            }
 
             return results.Cleanup(() => reader.Dispose());
         }
@@ -32,14 +41,15 @@ namespace JS.Common.Core.Csv
         private static async Task<IEnumerable<string>> ReadCsvLine(StreamReader reader, string delimiter)
         {
             var parts = new List<string>();
-            var line = await reader.ReadLineAsync();
+            var line = await reader.ReadLineAsync() ?? String.Empty;
             var i = 0;
             while (i < line.Length)
             {
                 i = SkipWhitespace(line, i);
                 if (i >= line.Length)
                 {
-                    // This was trailing whitespace after last separator
+                    // This was trailing whitespace after last separator, whose empty value is
+                    // already added
                     break;
                 }
 
@@ -67,6 +77,11 @@ namespace JS.Common.Core.Csv
 
                 parts.Add(value.Replace("\"\"", "\""));
                 i += delimiter.Length;
+                if (SkipWhitespace(line, i) == line.Length)
+                {
+                    // The line ends after this separator, so its last value is empty.
+                    parts.Add(String.Empty);
+                }
             }
 
             return parts;

@@ -16,7 +16,7 @@ namespace JS.Common.Core.Extensions
         public static string GetDescription(this Enum value)
         {
             var field = value.GetType().GetRuntimeField(value.ToString());
-            var attributes = field.GetCustomAttributes(typeof(DescriptionAttribute), false) as DescriptionAttribute[];
+            var attributes = field?.GetCustomAttributes(typeof(DescriptionAttribute), false) as DescriptionAttribute[];
             if (attributes != null && attributes.Any())
             {
                 return attributes.First().Description;
