@@ -33,7 +33,6 @@ namespace SELVEREN.Common.Units {
         /// <param name="info">The serialized information.</param>
         /// <param name="context">The context.</param>
         [SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity")]
-        [SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity")]
         protected Unit(SerializationInfo info, StreamingContext context) {
             // Only the three strings are restored; converters are never serialized and come from
             // the registry instead.
@@ -109,7 +108,6 @@ namespace SELVEREN.Common.Units {
                                            UnitConverter.New("Meter", ConvertFromMeterToCentimeters, "Centimeters"))));
 
         /// <summary>Gets the cubic centimeters.</summary>
-        /// <value>The cubic centimeters.</value>
         /// <value>The cubic centimeters.</value>
         [Pure]
         public static Unit CubicCentimeters =>
@@ -226,7 +224,7 @@ namespace SELVEREN.Common.Units {
                                            UnitConverter.New("Centimeters", ConvertCentimeterToKilometer, "Kilometer"),
                                            UnitConverter.New("Mile", ConvertMileToKilometer, "Kilometer"),
                                            UnitConverter.New("Yard", ConvertYardToKilometer, "Kilometer"),
-                                           UnitConverter.New("NauticalMile", ConverterNauticalMileToKilometer, "Kilometer"),
+                                           UnitConverter.New("NauticalMile", ConvertNauticalMileToKilometer, "Kilometer"),
                                            UnitConverter.New("Millimeter", ConvertMillimeterToKilometer, "Kilometer"))));
 
         /// <summary>Gets the kilometers per hour.</summary>
@@ -272,7 +270,7 @@ namespace SELVEREN.Common.Units {
                                            UnitConverter.New("Centimeters", ConvertCentimeterToMeter, "Meter"),
                                            UnitConverter.New("Mile", ConvertMileToMeter, "Meter"),
                                            UnitConverter.New("Yard", ConvertYardToMeter, "Meter"),
-                                           UnitConverter.New("NauticalMile", ConverteNauticalMileToMeter, "Meter"),
+                                           UnitConverter.New("NauticalMile", ConvertNauticalMileToMeter, "Meter"),
                                            UnitConverter.New("Millimeter", ConvertMillimeterToMeter, "Meter"),
                                            UnitConverter.New("Kilometer", ConvertKilometerToMeter, "Meter"))));
 
@@ -703,8 +701,8 @@ namespace SELVEREN.Common.Units {
                     var cm = System.Convert.ToDecimal(arg, CultureInfo.InvariantCulture);
                     // Divides by 30.48 cm per foot, then by 5280 feet per mile: 160934.4 cm → 5280
                     // ft → 1 mi.
-                    var an = cm * (1m / 30.48m);
-                    return ConvertFeetToMile(an);
+                    var feet = cm * (1m / 30.48m);
+                    return ConvertFeetToMile(feet);
                 }
             }
         }
@@ -712,8 +710,8 @@ namespace SELVEREN.Common.Units {
         private static object ConvertCentimeterToMillimeter(object value) {
             switch (value) {
                 default: {
-                    var c = System.Convert.ToDecimal(value, CultureInfo.InvariantCulture);
-                    return c * 10m;
+                    var cm = System.Convert.ToDecimal(value, CultureInfo.InvariantCulture);
+                    return cm * 10m;
                 }
             }
         }
@@ -726,26 +724,26 @@ namespace SELVEREN.Common.Units {
         private static object ConvertCentimeterToYard(object arg) {
             // Goes through meters, then 0.9144 m per yard: 91.44 cm → 0.9144 m → 1 yd.
             // ConvertMeterToYard takes decimal, hence the explicit ToDecimal.
-            var yds = System.Convert.ToDecimal(ConvertCentimeterToMeter(arg));
-            return ConvertMeterToYard(yds);
+            var meter = System.Convert.ToDecimal(ConvertCentimeterToMeter(arg));
+            return ConvertMeterToYard(meter);
         }
 
-        private static object ConverteNauticalMileToMeter(object arg) {
+        private static object ConvertNauticalMileToMeter(object arg) {
             switch (arg) {
                 default: {
-                    var a = System.Convert.ToDecimal(arg, CultureInfo.InvariantCulture);
+                    var nauticalMile = System.Convert.ToDecimal(arg, CultureInfo.InvariantCulture);
                     // 1 nautical mile = 1852 m; the kilometer converter uses the same factor as
                     // 1.852.
-                    return a * 1852m;
+                    return nauticalMile * 1852m;
                 }
             }
         }
 
-        private static object ConverterNauticalMileToKilometer(object arg) {
+        private static object ConvertNauticalMileToKilometer(object arg) {
             switch (arg) {
                 default: {
-                    var a = System.Convert.ToDecimal(arg, CultureInfo.InvariantCulture);
-                    return a * 1.852m;
+                    var nauticalMile = System.Convert.ToDecimal(arg, CultureInfo.InvariantCulture);
+                    return nauticalMile * 1.852m;
                 }
             }
         }
@@ -753,9 +751,9 @@ namespace SELVEREN.Common.Units {
         private static object ConvertFeetToKilometer(object arg) {
             switch (arg) {
                 default: {
-                    var a = System.Convert.ToDecimal(arg, CultureInfo.InvariantCulture);
+                    var feet = System.Convert.ToDecimal(arg, CultureInfo.InvariantCulture);
                     // 0.3048 m per foot divided by 1000: 1000 ft → 0.3048 km.
-                    return a * 0.0003048m;
+                    return feet * 0.0003048m;
                 }
             }
         }
@@ -763,8 +761,8 @@ namespace SELVEREN.Common.Units {
         private static object ConvertFeetToMeter(object arg) {
             switch (arg) {
                 default: {
-                    var a = System.Convert.ToDecimal(arg, CultureInfo.InvariantCulture);
-                    return a * 0.3048m;
+                    var feet = System.Convert.ToDecimal(arg, CultureInfo.InvariantCulture);
+                    return feet * 0.3048m;
                 }
             }
         }
@@ -772,9 +770,9 @@ namespace SELVEREN.Common.Units {
         private static object ConvertFeetToMile(object arg) {
             switch (arg) {
                 default: {
-                    var miles = System.Convert.ToDecimal(arg, CultureInfo.InvariantCulture);
-                    // The input is in feet: 5280 ft → 1 mi.
-                    return miles / 5280m;
+                    var feet = System.Convert.ToDecimal(arg, CultureInfo.InvariantCulture);
+                    // 5280 ft → 1 mi.
+                    return feet / 5280m;
                 }
             }
         }
@@ -787,9 +785,9 @@ namespace SELVEREN.Common.Units {
         private static object ConvertFeetToYard(object arg) {
             switch (arg) {
                 default: {
-                    var a = System.Convert.ToDecimal(arg, CultureInfo.InvariantCulture);
+                    var feet = System.Convert.ToDecimal(arg, CultureInfo.InvariantCulture);
                     // 3 ft per yard: 9 ft → 3 yd.
-                    return a / 3m;
+                    return feet / 3m;
                 }
             }
         }
@@ -868,8 +866,7 @@ namespace SELVEREN.Common.Units {
                 // Double input stays double so the Convert(double) overload skips a decimal round
                 // trip. Every other input type computes in decimal. The other converters with a
                 // double case follow the same rule.
-                case double v: {
-                    var foot = System.Convert.ToDouble(arg, CultureInfo.InvariantCulture);
+                case double foot: {
                     return foot * 30.48;
                 }
                 default: {
@@ -881,8 +878,7 @@ namespace SELVEREN.Common.Units {
 
         private static object ConvertFromFeetToInches(object arg) {
             switch (arg) {
-                case double v: {
-                    var foot = System.Convert.ToDouble(arg, CultureInfo.InvariantCulture);
+                case double foot: {
                     return foot * 12.0;
                 }
                 default: {
@@ -933,15 +929,14 @@ namespace SELVEREN.Common.Units {
         /// <param name="value">The value.</param>
         /// <returns>System.Object.</returns>
         private static object ConvertFromHectoliterPerHectareToBushelsPerAcre(object value) {
-            var bushels = System.Convert.ToDecimal(value, CultureInfo.InvariantCulture);
+            var hectoliters = System.Convert.ToDecimal(value, CultureInfo.InvariantCulture);
             // 10 hL/ha → 11.484004 bu/ac.
-            return bushels * 1.1484004m;
+            return hectoliters * 1.1484004m;
         }
 
         private static object ConvertFromInchesToCentimeters(object arg) {
             switch (arg) {
-                case double v: {
-                    var inch = System.Convert.ToDouble(arg, CultureInfo.InvariantCulture);
+                case double inch: {
                     return inch * 2.54;
                 }
                 default: {
@@ -997,8 +992,7 @@ namespace SELVEREN.Common.Units {
 
         private static object ConvertFromMeterToCentimeters(object arg) {
             switch (arg) {
-                case double v: {
-                    var meter = System.Convert.ToDouble(arg, CultureInfo.InvariantCulture);
+                case double meter: {
                     return meter * 100;
                 }
                 default: {
@@ -1010,8 +1004,7 @@ namespace SELVEREN.Common.Units {
 
         private static object ConvertFromMeterToInches(object arg) {
             switch (arg) {
-                case double v: {
-                    var meter = System.Convert.ToDouble(arg, CultureInfo.InvariantCulture);
+                case double meter: {
                     // Divides by 0.0254 m per inch: 1 m → about 39.3701 in.
                     return meter * 1.0 / 0.0254;
                 }
@@ -1065,13 +1058,12 @@ namespace SELVEREN.Common.Units {
 
         private static object ConvertFromMillimeterToCentimeters(object arg) {
             switch (arg) {
-                case double v: {
-                    var mil = System.Convert.ToDouble(arg, CultureInfo.InvariantCulture);
-                    return mil * 0.1;
+                case double millimeter: {
+                    return millimeter * 0.1;
                 }
                 default: {
-                    var mil = System.Convert.ToDecimal(arg, CultureInfo.InvariantCulture);
-                    return mil * 0.1m;
+                    var millimeter = System.Convert.ToDecimal(arg, CultureInfo.InvariantCulture);
+                    return millimeter * 0.1m;
                 }
             }
         }
@@ -1108,8 +1100,7 @@ namespace SELVEREN.Common.Units {
         /// </summary>
         private static object ConvertFromPercentToPercent(object value) {
             switch (value) {
-                case double v: {
-                    var val = System.Convert.ToDouble(value, CultureInfo.InvariantCulture);
+                case double val: {
                     // Values strictly between 0 and 1 are taken as fractions and scaled, so 0.25 →
                     // 25 and 0.5 always becomes 50. Zero, negatives and anything from 1 upward
                     // pass through unchanged, so 1 stays 1.
@@ -1216,9 +1207,9 @@ namespace SELVEREN.Common.Units {
         }
 
         private static object ConvertKilometersPerHourToKnots(object value) {
-            var kts = System.Convert.ToDecimal(value, CultureInfo.InvariantCulture);
-            // The input is km/h, and dividing by 3.6 gives m/s: 1.852 km/h → 0.5144 m/s → 1 kn.
-            var mps = kts / 3.6m;
+            var kmh = System.Convert.ToDecimal(value, CultureInfo.InvariantCulture);
+            // Dividing km/h by 3.6 gives m/s: 1.852 km/h → 0.5144 m/s → 1 kn.
+            var mps = kmh / 3.6m;
             return ConvertMetersPerSecondToKnots(mps);
         }
 
@@ -1234,10 +1225,10 @@ namespace SELVEREN.Common.Units {
         private static object ConvertMetersPerSecondToKnots(object value) {
             switch (value) {
                 default: {
-                    var kts = System.Convert.ToDecimal(value, CultureInfo.InvariantCulture);
+                    var mps = System.Convert.ToDecimal(value, CultureInfo.InvariantCulture);
                     // 1 kn = 1852 m / 3600 s = 463/900 m/s, so multiply m/s by 900/463: 1 m/s →
                     // about 1.9438 kn.
-                    return kts * (900m / 463m);
+                    return mps * (900m / 463m);
                 }
             }
         }
@@ -1289,7 +1280,7 @@ namespace SELVEREN.Common.Units {
         private static decimal ConvertMeterToYard(decimal meter) {
             // Divides by 0.9144 m per yard: 1 m → about 1.0936 yd. It takes decimal, so callers
             // unbox first.
-            return System.Convert.ToDecimal(meter) * (1m / 0.9144m);
+            return meter * (1m / 0.9144m);
         }
 
         private static object ConvertMilesPerHourToKnots(object value) {
@@ -1357,8 +1348,7 @@ namespace SELVEREN.Common.Units {
 
         private static object ConvertMillimeterToYard(object arg) {
             var meter = ConvertMillimeterToMeter(arg);
-            var yard = ConvertMeterToYard(System.Convert.ToDecimal(meter, CultureInfo.InvariantCulture));
-            return yard;
+            return ConvertMeterToYard(System.Convert.ToDecimal(meter, CultureInfo.InvariantCulture));
         }
 
         private static object ConvertNauticalMileToMile(object arg) {
@@ -1369,7 +1359,7 @@ namespace SELVEREN.Common.Units {
 
         private static object ConvertNauticalMileToYard(object arg) {
             var val = System.Convert.ToDecimal(arg, CultureInfo.InvariantCulture);
-            var meter = ConverteNauticalMileToMeter(val);
+            var meter = ConvertNauticalMileToMeter(val);
             return ConvertMeterToYard(System.Convert.ToDecimal(meter));
         }
 
@@ -1611,9 +1601,9 @@ namespace SELVEREN.Common.Units {
             // unit definitions are static.
             foreach (var info in units.GetRuntimeProperties()) {
                 if (info.PropertyType == typeof(Unit)) {
-                    var combo = (Unit) info.GetValue(null, null);
-                    if (combo != null && combo.Name.Equals(stringValue)) {
-                        unit = combo;
+                    var candidate = (Unit) info.GetValue(null, null);
+                    if (candidate != null && candidate.Name.Equals(stringValue)) {
+                        unit = candidate;
                         return true;
                     }
                 }
