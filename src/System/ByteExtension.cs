@@ -37,7 +37,7 @@ namespace System
         public static int GetBit(this byte value, int bitNumber)
         {
             // Bit 0 is the least significant bit.
-            return value.IsBitSet(bitNumber) == true ? 1 : 0;
+            return value.IsBitSet(bitNumber) ? 1 : 0;
         }
 
         /// <summary>

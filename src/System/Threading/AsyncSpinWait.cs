@@ -21,7 +21,7 @@ namespace System.Threading
 
         /// <summary>
         /// The synchronous condition is evaluated inline on each poll. An InfiniteTimeSpan timeout
-        /// becomes -1, which means polling never times out.
+        /// becomes Timeout.Infinite, which means polling never times out.
         /// </summary>
         public static Task<bool> SpinUntil(
             Func<bool> condition,
@@ -53,8 +53,9 @@ namespace System.Threading
 
             try
             {
-                // -1 means no timeout; this loop ends only when the condition holds or throws.
-                if (millisecondsTimeout == -1)
+                // Timeout.Infinite means no timeout; this loop ends only when the condition holds
+                // or throws.
+                if (millisecondsTimeout == Timeout.Infinite)
                 {
                     do
                     {
@@ -66,7 +67,7 @@ namespace System.Threading
                 else
                 {
                     using (var cancellationSource = new CancellationTokenSource())
-                    using (var cancellationTimer = new Timer(_ => { try { cancellationSource?.Cancel(); } catch { } }, null, millisecondsTimeout, -1))
+                    using (var cancellationTimer = new Timer(_ => { try { cancellationSource?.Cancel(); } catch { } }, null, millisecondsTimeout, Timeout.Infinite))
                     {
                         do
                         {
@@ -82,8 +83,7 @@ namespace System.Threading
             {
                 // After cancellation the condition gets one last check, and that result is
                 // returned.
-                var result = await condition();
-                return result;
+                return await condition();
             }
         }
     }

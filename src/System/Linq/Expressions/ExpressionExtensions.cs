@@ -54,9 +54,8 @@ namespace System.Linq.Expressions
 
             // A value-typed member returned as object is wrapped in a Convert node, for example x
             // => x.Count becomes Convert(x.Count). The member access is read from its operand.
-            if (exp.Body is UnaryExpression)
+            if (exp.Body is UnaryExpression unaryExpression)
             {
-                var unaryExpression = (UnaryExpression)exp.Body;
                 var memberExpression = (MemberExpression)unaryExpression.Operand;
                 return memberExpression.Member.Name;
             }

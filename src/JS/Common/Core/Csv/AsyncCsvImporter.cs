@@ -99,18 +99,15 @@ namespace JS.Common.Core.Csv
 
         public static async Task<IEnumerable<string>> ReadHeaderAsync(string filePath, string delimiter = null)
         {
-            var result = await ReadAsync(filePath, async reader =>
+            return await ReadAsync(filePath, async reader =>
             {
-                var lineResult = await ReadCsvLine(reader, delimiter ?? System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator);
-                return lineResult;
+                return await ReadCsvLine(reader, delimiter ?? System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator);
             });
-            return result;
         }
 
         public static async Task<IEnumerable<string>> ReadHeaderAsync(Stream stream, string delimiter = null)
         {
-            var result = await ReadCsvLine(new StreamReader(stream), delimiter ?? System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator);
-            return result;
+            return await ReadCsvLine(new StreamReader(stream), delimiter ?? System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator);
         }
 
         private static async Task<(string, int)> ReadQuotedValue(string line, int i, Func<Task<string>> extendLine)
