@@ -99,10 +99,7 @@ namespace JS.Common.Core.Csv
 
         public static async Task<IEnumerable<string>> ReadHeaderAsync(string filePath, string delimiter = null)
         {
-            return await ReadAsync(filePath, async reader =>
-            {
-                return await ReadCsvLine(reader, delimiter ?? System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator);
-            });
+            return await ReadAsync(filePath, reader => ReadCsvLine(reader, delimiter ?? System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator));
         }
 
         public static async Task<IEnumerable<string>> ReadHeaderAsync(Stream stream, string delimiter = null)
